@@ -96,7 +96,7 @@ namespace WindowsFormsApplication1
                 for (int i = 0; i < right_parts; i++)
                 {
                     var text = new System.Windows.Forms.TextBox();
-                    text.Text = "Ch. " + (1 + top_parts);
+                    text.Text = "Ch. " + (1 + top_parts + i);
                     text.Width = 40;
                     text.Enabled = false;
                     var panelRight = new System.Windows.Forms.Panel();
@@ -121,7 +121,7 @@ namespace WindowsFormsApplication1
                 for (int i = 0; i < bottom_parts; i++)
                 {
                     var text = new System.Windows.Forms.TextBox();
-                    text.Text = "Ch. " + (1 + top_parts+right_parts);
+                    text.Text = "Ch. " + (1 + top_parts+right_parts + i);
                     text.Width = 40;
                     text.Enabled = false;
                     var panelTop = new System.Windows.Forms.Panel();
@@ -143,7 +143,7 @@ namespace WindowsFormsApplication1
                 for (int i = 0; i < left_parts; i++)
                 {
                     var text = new System.Windows.Forms.TextBox();
-                    text.Text = "Ch. " + (1 + top_parts + right_parts + left_parts);
+                    text.Text = "Ch. " + (1 + top_parts + right_parts + bottom_parts + i);
                     text.Width = 40;
                     text.Enabled = false;
                     var panelLeft = new System.Windows.Forms.Panel();
