@@ -40,11 +40,11 @@ namespace WinDF10CH
             }
             int depthX = width / 10;
             int depthY = height / 10;
+            int n = dummyPanel.lastImageCount;
             for (int i = 0; i < top.Length; i++)
             {
-                top[i] = meanColor(image, new Rectangle(i * width / top.Length, 0, width / top.Length, depthY));
-                int n = dummyPanel.lastImageCount;
-                top[i] = Color.FromArgb((oldTop[i].R * n + top[i].R) / (n + 1), (oldTop[i].G * n + top[i].G) / (n + 1), (oldTop[i].B * n + top[i].B) / (n + 1));
+                Color color = meanColor(image, new Rectangle(i * width / top.Length, 0, width / top.Length, depthY));
+                top[i] = Color.FromArgb((oldTop[i].R * n + color.R) / (n + 1), (oldTop[i].G * n + color.G) / (n + 1), (oldTop[i].B * n + color.B) / (n + 1));
                 oldTop[i] = top[i];
             }
             for (int i = 0; i < bottom.Length; i++)
