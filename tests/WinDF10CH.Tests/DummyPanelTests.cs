@@ -130,10 +130,10 @@ namespace WinDF10CH.Tests
                 Thread.Sleep(100);
             }
             Assert.All(sent, s => Assert.Contains(s, this.f.run(() => this.f.output.ToString())));
-            Assert.Equal(color.ToArgb(), this.f.find("panel0").BackColor.ToArgb());
+            Assert.Equal(color.ToArgb(), this.f.run(() => this.f.find("panel0").BackColor.ToArgb()));
             this.f.run(() => { button.PerformClick(); this.f.output.GetStringBuilder().Clear(); return 0; });
             Thread.Sleep(500);
-            Assert.Equal("start", button.Text);
+            Assert.Equal("start", this.f.run(() => button.Text));
             Assert.Equal("", this.f.run(() => this.f.output.ToString()));
             this.f.run(() => { cover.Close(); return 0; });
         }
