@@ -162,19 +162,24 @@ namespace WindowsFormsApplication1
         }
 
         /// <summary>
-        /// Rebuilds the panels only when the top count in its box has changed, and then reads all
-        /// four counts. Every box must hold an integer or Convert.ToInt32 throws.
+        /// Rebuilds the panels when any of the four counts in their boxes has changed. Every box
+        /// must hold an integer or Convert.ToInt32 throws.
         /// </summary>
         private void SSButton_Click_1(object sender, EventArgs e)
         {
-            if (this.top_parts != Convert.ToInt32(this.channels_top.Text))
+            if (this.top_parts != Convert.ToInt32(this.channels_top.Text) || this.left_parts != Convert.ToInt32(this.channels_left.Text)
+                || this.right_parts != Convert.ToInt32(this.channels_right.Text) || this.bottom_parts != Convert.ToInt32(this.channels_bottom.Text))
             {
-                // Only the top panels are removed here, so the right, bottom and left panels from
-                // the earlier layout stay on the form next to the new ones.
-                for (int i = 0; i < this.top_parts; i++)
+                // All panels of the earlier layout are removed before preparePanel adds the new ones.
+                String[] names = { "panel", "panel_right", "panel_bottom", "panel_left" };
+                int[] counts = { this.top_parts, this.right_parts, this.bottom_parts, this.left_parts };
+                for (int n = 0; n < names.Length; n++)
                 {
-                    Control[] contr = (Control[])this.Controls.Find("panel" + i, true);
-                    this.Controls.Remove(contr[0]);
+                    for (int i = 0; i < counts[n]; i++)
+                    {
+                        Control[] contr = (Control[])this.Controls.Find(names[n] + i, true);
+                        this.Controls.Remove(contr[0]);
+                    }
                 }
                 this.top_parts = Convert.ToInt32(this.channels_top.Text);
                 this.left_parts = Convert.ToInt32(this.channels_left.Text);

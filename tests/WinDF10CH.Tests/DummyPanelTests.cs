@@ -135,7 +135,12 @@ namespace WinDF10CH.Tests
             Thread.Sleep(500);
             Assert.Equal("start", this.f.run(() => button.Text));
             Assert.Equal("", this.f.run(() => this.f.output.ToString()));
-            this.f.run(() => { cover.Close(); return 0; });
+            // A changed right count alone rebuilds the layout, and each panel stands there once.
+            this.f.run(() => { this.f.find("channels_right").Text = "3"; button.PerformClick(); return 0; });
+            Thread.Sleep(500);
+            Assert.Single(this.f.run(() => this.f.panel.Controls.Find("panel_right0", true)));
+            Assert.Equal(color.ToArgb(), this.f.run(() => this.f.find("panel_right2").BackColor.ToArgb()));
+            this.f.run(() => { this.f.find("channels_right").Text = "2"; button.PerformClick(); cover.Close(); return 0; });
         }
 
         [Fact]
