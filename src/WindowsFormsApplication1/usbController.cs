@@ -103,10 +103,10 @@ namespace WindowsFormsApplication1
                 activeChannels[i, 1] = port;
                 activeChannels[i, 2] = channel;
             }
-            int color = 0;
-            String area = "";
             foreach (KeyValuePair<String, int[]> entry in portMap)
             {
+                int color = 0;
+                String area = "";
                 int port = portMap[entry.Key][0];
                 int usedPin = portMap[entry.Key][1];
                 for (int i = 0; i < 30; i++)
@@ -133,8 +133,6 @@ namespace WindowsFormsApplication1
                     }
 
                 }
-                // area and color are not reset for each port, so a port with no match keeps the
-                // values of the last port that matched.
                 if (area != "")
                 {
                     Dictionary<String, String> values = new Dictionary<String, String>();
@@ -296,9 +294,6 @@ namespace WindowsFormsApplication1
         /// <returns>true if the transfer succeeded</returns>
         public bool SendRaw(byte requestType, byte request, short value, short index, byte[] data, short length)
         {
-            // The control transfer length is one more than the data, so a two-byte colour is sent
-            // with length 3.
-            length++;
             UsbSetupPacket pack = new UsbSetupPacket(requestType, request, value, index, length); 
             int lenTransfer = 0;
             if (!df10ch.ControlTransfer(ref pack, data, length, out lenTransfer))
