@@ -124,14 +124,14 @@ namespace WindowsFormsApplication1
                     text.Text = "Ch. " + (1 + top_parts+right_parts + i);
                     text.Width = 40;
                     text.Enabled = false;
-                    var panelTop = new System.Windows.Forms.Panel();
-                    panelTop.BackColor = System.Drawing.Color.Black;
-                    panelTop.Location = new System.Drawing.Point(startPosition, 215);
-                    panelTop.Name = "panel_bottom" + i;
-                    panelTop.Size = new System.Drawing.Size(elementWidth, 40);
-                    panelTop.TabIndex = 0;
-                    panelTop.Controls.Add(text);
-                    this.Controls.Add(panelTop);
+                    var panelBottom = new System.Windows.Forms.Panel();
+                    panelBottom.BackColor = System.Drawing.Color.Black;
+                    panelBottom.Location = new System.Drawing.Point(startPosition, 215);
+                    panelBottom.Name = "panel_bottom" + i;
+                    panelBottom.Size = new System.Drawing.Size(elementWidth, 40);
+                    panelBottom.TabIndex = 0;
+                    panelBottom.Controls.Add(text);
+                    this.Controls.Add(panelBottom);
                     startPosition = startPosition + elementWidth + 1;
                 }
             }
@@ -402,9 +402,9 @@ namespace WindowsFormsApplication1
             purpleForm.BackColor = Color.Purple;
             purpleForm.Show();
 
-            Form yellodForm = new Form();
-            yellodForm.BackColor = Color.Yellow;
-            yellodForm.Show();
+            Form yellowForm = new Form();
+            yellowForm.BackColor = Color.Yellow;
+            yellowForm.Show();
         }
 
     }
