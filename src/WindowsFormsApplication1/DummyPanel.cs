@@ -177,7 +177,7 @@ namespace WindowsFormsApplication1
                 {
                     for (int i = 0; i < counts[n]; i++)
                     {
-                        Control[] contr = (Control[])this.Controls.Find(names[n] + i, true);
+                        Control[] contr = this.Controls.Find(names[n] + i, true);
                         this.Controls.Remove(contr[0]);
                     }
                 }
@@ -259,8 +259,8 @@ namespace WindowsFormsApplication1
         {
             for (int i = 0; i < top.Length; i++)
             {
-                Control[] tmp = (Control[])this.Controls.Find("panel" + i, true);
-                tmp[0].BackColor = top[i];
+                Control[] panels = this.Controls.Find("panel" + i, true);
+                panels[0].BackColor = top[i];
                 // The first byte is the 0 to 255 level. The second is level / 63 limited to 4, so
                 // 200 gives 3 and 255 gives 4.
                 int range = Convert.ToInt32(top[i].R);
@@ -282,24 +282,21 @@ namespace WindowsFormsApplication1
             }
             for (int i = 0; i < right.Length; i++)
             {
-                Control[] tmp = (Control[])this.Controls.Find("panel_right" + i, true);
-                tmp[0].BackColor = right[i];
+                Control[] panels = this.Controls.Find("panel_right" + i, true);
+                panels[0].BackColor = right[i];
 
 
-                Byte rr = right[i].R;
-                int range = Convert.ToInt32(rr.ToString());
+                int range = Convert.ToInt32(right[i].R);
                 int divisor = range / 63;
                 Byte rest = getByte(divisor);
                 Byte r = Convert.ToByte(range);
                 byte[] startred = { r, rest };
-                Byte rg = right[i].G;
-                range = Convert.ToInt32(rg.ToString());
+                range = Convert.ToInt32(right[i].G);
                 divisor = range / 63;
                 rest = getByte(divisor);
                 r = Convert.ToByte(range);
                 byte[] startgreen = { r, rest };
-                Byte rb = right[i].B;
-                range = Convert.ToInt32(rb.ToString());
+                range = Convert.ToInt32(right[i].B);
                 divisor = range / 63;
                 rest = getByte(divisor);
                 r = Convert.ToByte(range);
@@ -308,22 +305,19 @@ namespace WindowsFormsApplication1
             }
             for (int i = 0; i < bottom.Length; i++)
             {
-                Control[] tmp = (Control[])this.Controls.Find("panel_bottom" + i, true);
-                tmp[0].BackColor = bottom[i];
-                Byte rr = bottom[i].R;
-                int range = Convert.ToInt32(rr.ToString());
+                Control[] panels = this.Controls.Find("panel_bottom" + i, true);
+                panels[0].BackColor = bottom[i];
+                int range = Convert.ToInt32(bottom[i].R);
                 int divisor = range / 63;
                 Byte rest = getByte(divisor);
                 Byte r = Convert.ToByte(range);
                 byte[] startred = { r, rest };
-                Byte rg = bottom[i].G;
-                range = Convert.ToInt32(rg.ToString());
+                range = Convert.ToInt32(bottom[i].G);
                 divisor = range / 63;
                 rest = getByte(divisor);
                 r = Convert.ToByte(range);
                 byte[] startgreen = { r, rest };
-                Byte rb = bottom[i].B;
-                range = Convert.ToInt32(rb.ToString());
+                range = Convert.ToInt32(bottom[i].B);
                 divisor = range / 63;
                 rest = getByte(divisor);
                 r = Convert.ToByte(range);
@@ -332,22 +326,19 @@ namespace WindowsFormsApplication1
             }
             for (int i = 0; i < left.Length; i++)
             {
-                Control[] tmp = (Control[])this.Controls.Find("panel_left" + i, true);
-                tmp[0].BackColor = left[i];
-                Byte rr = left[i].R;
-                int range = Convert.ToInt32(rr.ToString());
+                Control[] panels = this.Controls.Find("panel_left" + i, true);
+                panels[0].BackColor = left[i];
+                int range = Convert.ToInt32(left[i].R);
                 int divisor = range / 63;
                 Byte rest = getByte(divisor);
                 Byte r = Convert.ToByte(range);
                 byte[] startred = { r, rest };
-                Byte rg = left[i].G;
-                range = Convert.ToInt32(rg.ToString());
+                range = Convert.ToInt32(left[i].G);
                 divisor = range / 63;
                 rest = getByte(divisor);
                 r = Convert.ToByte(range);
                 byte[] startgreen = { r, rest };
-                Byte rb = left[i].B;
-                range = Convert.ToInt32(rb.ToString());
+                range = Convert.ToInt32(left[i].B);
                 divisor = range / 63;
                 rest = getByte(divisor);
                 r = Convert.ToByte(range);
@@ -366,17 +357,17 @@ namespace WindowsFormsApplication1
             switch (tmp)
             {
                 case 0:
-                    return (byte)0;
+                    return 0;
                 case 1:
-                    return (byte)1;
+                    return 1;
                 case 2:
-                    return (byte)2;
+                    return 2;
                 case 3:
-                    return (byte)3;
+                    return 3;
                 case 4:
-                    return (byte)4;
+                    return 4;
                 default:
-                    return (byte)4;
+                    return 4;
             }
         }    
 
