@@ -179,7 +179,7 @@ namespace WindowsFormsApplication1
                 return areaNames[area] + "-" + (areaNum + 1);
 
             }
-            else if(area < 9){
+            else if(area < areaNames.Length){
                 return areaNames[area];
             }
             return "";
@@ -225,54 +225,54 @@ namespace WindowsFormsApplication1
             switch (channel)
             {
                 case 1:
-                    redIndex = Convert.ToInt16(2);
-                    greenIndex = Convert.ToInt16(3);
-                    blueIndex = Convert.ToInt16(4);
+                    redIndex = 2;
+                    greenIndex = 3;
+                    blueIndex = 4;
                     break;
                 case 2:
-                    redIndex = Convert.ToInt16(16);
-                    greenIndex = Convert.ToInt16(15);
-                    blueIndex = Convert.ToInt16(14);
+                    redIndex = 16;
+                    greenIndex = 15;
+                    blueIndex = 14;
                     break;
                 case 3:
-                    redIndex = Convert.ToInt16(6);
-                    greenIndex = Convert.ToInt16(29);
-                    blueIndex = Convert.ToInt16(7);
+                    redIndex = 6;
+                    greenIndex = 29;
+                    blueIndex = 7;
                     break;
                 case 4:
-                    redIndex = Convert.ToInt16(18);
-                    greenIndex = Convert.ToInt16(17);
-                    blueIndex = Convert.ToInt16(19);
+                    redIndex = 18;
+                    greenIndex = 17;
+                    blueIndex = 19;
                     break;
                 case 5:
-                    redIndex = Convert.ToInt16(0);
-                    greenIndex = Convert.ToInt16(1);
-                    blueIndex = Convert.ToInt16(22);
+                    redIndex = 0;
+                    greenIndex = 1;
+                    blueIndex = 22;
                     break;
                 case 6:
-                    redIndex = Convert.ToInt16(10);
-                    greenIndex = Convert.ToInt16(9);
-                    blueIndex = Convert.ToInt16(8);
+                    redIndex = 10;
+                    greenIndex = 9;
+                    blueIndex = 8;
                     break;
                 case 7:
-                    redIndex = Convert.ToInt16(12);
-                    greenIndex = Convert.ToInt16(13);
-                    blueIndex = Convert.ToInt16(11);
+                    redIndex = 12;
+                    greenIndex = 13;
+                    blueIndex = 11;
                     break;
                 case 8:
-                    redIndex = Convert.ToInt16(21);
-                    greenIndex = Convert.ToInt16(20);
-                    blueIndex = Convert.ToInt16(23);
+                    redIndex = 21;
+                    greenIndex = 20;
+                    blueIndex = 23;
                     break;
                 case 9:
-                    redIndex = Convert.ToInt16(26);
-                    greenIndex = Convert.ToInt16(27);
-                    blueIndex = Convert.ToInt16(28);
+                    redIndex = 26;
+                    greenIndex = 27;
+                    blueIndex = 28;
                     break;
                 case 10:
-                    redIndex = Convert.ToInt16(24);
-                    greenIndex = Convert.ToInt16(5);
-                    blueIndex = Convert.ToInt16(25);
+                    redIndex = 24;
+                    greenIndex = 5;
+                    blueIndex = 25;
                     break;
                     
             }
